@@ -1,0 +1,8 @@
+namespace JigsawPro
+{
+    [System.Serializable]
+    public class CBAlbum
+    {
+        public CBLevel[] Levels;
+    }
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+namespace JigsawPro
+{
+    [System.Serializable]
+    public class CBLevel
+    {
+        public Sprite Pic;
+    }
+}

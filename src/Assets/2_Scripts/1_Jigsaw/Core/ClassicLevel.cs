@@ -1,0 +1,10 @@
+using UnityEngine;
+
+namespace JigsawPro
+{
+    [System.Serializable]
+    public class ClassicLevel
+    {
+        public Sprite Pic;
+    }
+}
