@@ -67,7 +67,7 @@ public class Song {
                 {
                     num += 2;
                 }
-                else if (noteInList[i] != "0")
+                else if (int.Parse(noteInList[i].Split(':')[0]) != 0)
                 {
                     num += 1;
                 }
