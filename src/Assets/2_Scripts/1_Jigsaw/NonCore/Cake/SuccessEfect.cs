@@ -69,7 +69,7 @@ public class SuccessEfect : MonoBehaviour
 
         GameObject ballonClone = Instantiate(ballonPrefb);
         ballonClone.name = "ballon" + num;
-        ballonClone.transform.SetParent(Canvas.transform.transform, false);
+        ballonClone.transform.SetParent(Canvas.transform, false);
         ballonClone.transform.localPosition = new Vector3(Random.Range(-800, 800), -600,
             ballonPrefb.transform.position.z);
         ballonClone.transform.localScale = new Vector3(1, 1, 1);
@@ -79,7 +79,7 @@ public class SuccessEfect : MonoBehaviour
 
         ballonClone = Instantiate(blueBallonPrefb);
         ballonClone.name = "ballon" + num;
-        ballonClone.transform.SetParent(Canvas.transform.transform, false);
+        ballonClone.transform.SetParent(Canvas.transform, false);
         ballonClone.transform.localPosition = new Vector3(Random.Range(-800, 800), -600,
             ballonPrefb.transform.position.z);
         ballonClone.transform.localScale = new Vector3(1, 1, 1);
@@ -89,7 +89,7 @@ public class SuccessEfect : MonoBehaviour
 
         ballonClone = Instantiate(purpleBallonPrefb);
         ballonClone.name = "ballon" + num;
-        ballonClone.transform.SetParent(Canvas.transform.transform, false);
+        ballonClone.transform.SetParent(Canvas.transform, false);
         ballonClone.transform.localPosition = new Vector3(Random.Range(-800, 800), -600,
             ballonPrefb.transform.position.z);
         ballonClone.transform.localScale = new Vector3(1, 1, 1);
@@ -105,7 +105,7 @@ public class SuccessEfect : MonoBehaviour
 
         GameObject bubbleClone = Instantiate(redBubblePrefb);
         bubbleClone.name = "redbubble";
-        bubbleClone.transform.SetParent(Canvas.transform.transform, false);
+        bubbleClone.transform.SetParent(Canvas.transform, false);
         bubbleClone.transform.localPosition = new Vector3(Random.Range(-800, 800), -600,
             ballonPrefb.transform.position.z);
         bubbleClone.transform.localScale = new Vector3(1, 1, 1);
@@ -115,7 +115,7 @@ public class SuccessEfect : MonoBehaviour
 
         bubbleClone = Instantiate(blueBubblePrefb);
         bubbleClone.name = "bluebubble";
-        bubbleClone.transform.SetParent(Canvas.transform.transform, false);
+        bubbleClone.transform.SetParent(Canvas.transform, false);
         bubbleClone.transform.localPosition = new Vector3(Random.Range(-800, 800), -600,
             ballonPrefb.transform.position.z);
         bubbleClone.transform.localScale = new Vector3(1, 1, 1);
@@ -125,7 +125,7 @@ public class SuccessEfect : MonoBehaviour
 
         bubbleClone = Instantiate(purpleBubblePrefb);
         bubbleClone.name = "purplebubble";
-        bubbleClone.transform.SetParent(Canvas.transform.transform, false);
+        bubbleClone.transform.SetParent(Canvas.transform, false);
         bubbleClone.transform.localPosition = new Vector3(Random.Range(-800, 800), -600,
             ballonPrefb.transform.position.z);
         bubbleClone.transform.localScale = new Vector3(1, 1, 1);
@@ -139,7 +139,7 @@ public class SuccessEfect : MonoBehaviour
         yield return new WaitForSeconds(num * 1);
         GameObject rocketClone = Instantiate(redRocketPrefb);
         rocketClone.name = "redrocket";
-        rocketClone.transform.SetParent(Canvas.transform.transform, false);
+        rocketClone.transform.SetParent(Canvas.transform, false);
         rocketClone.transform.localPosition = new Vector3(Random.Range(-800, 800), -600,
             ballonPrefb.transform.position.z);
         rocketClone.transform.localScale = new Vector3(1, 1, 1);
@@ -149,7 +149,7 @@ public class SuccessEfect : MonoBehaviour
 
         rocketClone = Instantiate(blueRocketPrefb);
         rocketClone.name = "bluerocket";
-        rocketClone.transform.SetParent(Canvas.transform.transform, false);
+        rocketClone.transform.SetParent(Canvas.transform, false);
         rocketClone.transform.localPosition = new Vector3(Random.Range(-800, 800), -600,
             ballonPrefb.transform.position.z);
         rocketClone.transform.localScale = new Vector3(1, 1, 1);
@@ -159,7 +159,7 @@ public class SuccessEfect : MonoBehaviour
 
         rocketClone = Instantiate(purpleRocketPrefb);
         rocketClone.name = "purplerocket";
-        rocketClone.transform.SetParent(Canvas.transform.transform, false);
+        rocketClone.transform.SetParent(Canvas.transform, false);
         rocketClone.transform.localPosition = new Vector3(Random.Range(-800, 800), -600,
             ballonPrefb.transform.position.z);
         rocketClone.transform.localScale = new Vector3(1, 1, 1);
