@@ -7,9 +7,8 @@ using Xunit;
 // The scripts share static state, so the tests run one at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// One test a job of shared/JOBS.md, in the example's scenes (keys 120 apart around the screen's centre), then the rules
-// the jobs rest on.
-public class JobTests
+// The cake scripts in the example's scenes (keys 120 apart around the screen's centre).
+public class CakeTests
 {
     static Vector3 At(string name)
     {
